@@ -255,18 +255,18 @@ namespace dChipGTInputReports
                         reportData.UpdateProgressPercent(snpId * 100 / reportData.NumberOfSNPs);
                     for (sampId = 0; sampId < reportData.NumberOfSamples; sampId ++)
                     {
-                        String xRawStr, yRawStr, call;
+                        String xStr, yStr, call;
                         // The normalized export reads the "X" and "Y" columns, while the raw
                         // export reads "X Raw" and "Y Raw". The rest of the layout is the same.
-                        xRawStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "X").ToString();
+                        xStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "X").ToString();
                         call = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "GType").ToString();
-                        yRawStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "Y").ToString();
+                        yStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "Y").ToString();
 
-                        sbSNP.Append(xRawStr.ToString());
+                        sbSNP.Append(xStr.ToString());
                         sbSNP.Append("\t");
                         sbSNP.Append(call);
                         sbSNP.Append("\t");
-                        sbSNP.Append(yRawStr.ToString());
+                        sbSNP.Append(yStr.ToString());
                         // This keeps the data rows aligned with the header: tabs go between
                         // samples only, with none at the end of the line.
                         if (sampId < reportData.NumberOfSamples - 1)
@@ -584,18 +584,18 @@ namespace dChipGTInputReports
                     for (int sampId = 0; sampId < reportData.NumberOfSamples; sampId ++)
                     {
                         // The X, Y and Call
-                        String xRawStr, yRawStr, call;
+                        String xStr, yStr, call;
                         // Uses the normalized "X" and "Y" values rather than the raw columns.
-                        xRawStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "X").ToString();
+                        xStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "X").ToString();
                         call = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "GType").ToString();
-                        yRawStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "Y").ToString();
+                        yStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "Y").ToString();
 
                         // The File Record
-                        sbSNP.Append(xRawStr.ToString());
+                        sbSNP.Append(xStr.ToString());
                         sbSNP.Append("\t");
                         sbSNP.Append(call);
                         sbSNP.Append("\t");
-                        sbSNP.Append(yRawStr.ToString());
+                        sbSNP.Append(yStr.ToString());
                         // Leaving out the final tab keeps the data rows the same width as the
                         // header.
                         if (sampId < reportData.NumberOfSamples - 1)
