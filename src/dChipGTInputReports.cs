@@ -262,11 +262,11 @@ namespace dChipGTInputReports
                         call = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "GType").ToString();
                         yStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "Y").ToString();
 
-                        sbSNP.Append(xStr.ToString());
+                        sbSNP.Append(xStr);
                         sbSNP.Append("\t");
                         sbSNP.Append(call);
                         sbSNP.Append("\t");
-                        sbSNP.Append(yStr.ToString());
+                        sbSNP.Append(yStr);
                         // This keeps the data rows aligned with the header: tabs go between
                         // samples only, with none at the end of the line.
                         if (sampId < reportData.NumberOfSamples - 1)
@@ -350,11 +350,11 @@ namespace dChipGTInputReports
                         call = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "GType").ToString();
                         yRawStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "Y Raw").ToString();
 
-                        sbSNP.Append(xRawStr.ToString());
+                        sbSNP.Append(xRawStr);
                         sbSNP.Append("\t");
                         sbSNP.Append(call);
                         sbSNP.Append("\t");
-                        sbSNP.Append(yRawStr.ToString());
+                        sbSNP.Append(yRawStr);
                         // There is no tab after the last sample, so each row ends exactly where
                         // the header does.
                         if (sampId < reportData.NumberOfSamples - 1)
@@ -591,11 +591,11 @@ namespace dChipGTInputReports
                         yStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "Y").ToString();
 
                         // The File Record
-                        sbSNP.Append(xStr.ToString());
+                        sbSNP.Append(xStr);
                         sbSNP.Append("\t");
                         sbSNP.Append(call);
                         sbSNP.Append("\t");
-                        sbSNP.Append(yStr.ToString());
+                        sbSNP.Append(yStr);
                         // Leaving out the final tab keeps the data rows the same width as the
                         // header.
                         if (sampId < reportData.NumberOfSamples - 1)
@@ -759,11 +759,11 @@ namespace dChipGTInputReports
                         yRawStr = fullDataTableInfo.GetFullDataTableData(snpId, sampId, "Y Raw").ToString();
 
                         // The File Record
-                        sbSNP.Append(xRawStr.ToString());
+                        sbSNP.Append(xRawStr);
                         sbSNP.Append("\t");
                         sbSNP.Append(call);
                         sbSNP.Append("\t");
-                        sbSNP.Append(yRawStr.ToString());
+                        sbSNP.Append(yRawStr);
                         // There is no tab after the last sample, so each data row has 1 + 3 ×
                         // NumberOfSamples columns.
                         if (sampId < reportData.NumberOfSamples - 1)
