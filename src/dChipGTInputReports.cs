@@ -138,9 +138,6 @@ namespace dChipGTInputReports
                 ISampleTable sampleInfo;
                 sampleInfo = reportData.GetSampleTableInformation();
 
-                String[] idArray;
-                idArray = new String[reportData.NumberOfSamples];
-
                 bool hasPloidy = false;
 
                 // The ploidy column is optional in the sample table. Its presence is checked once
@@ -883,9 +880,6 @@ namespace dChipGTInputReports
 
                 ISampleTable sampleInfo;
                 sampleInfo = reportData.GetSampleTableInformation();
-
-                String[] idArray;
-                idArray = new String[reportData.NumberOfSamples];
 
                 bool hasPloidy = false;
 
