@@ -422,13 +422,13 @@ namespace dChipGTInputReports
         /// </summary>
         public void GenerateInstructionReport(IReportInformation reportData)
         {
-            using (TextWriter lcWriter = new StreamWriter(reportData.Filename, false))
+            using (TextWriter twInstr = new StreamWriter(reportData.Filename, false))
             {
                 StringBuilder sbInstr;
                 sbInstr = new StringBuilder();
                 sbInstr.Append("The dChip GT Input Reports have been created " 
                     + "in the BeadStudio project directory.\n\n");
-                lcWriter.WriteLine(sbInstr.ToString());
+                twInstr.WriteLine(sbInstr.ToString());
             }
         }
 
